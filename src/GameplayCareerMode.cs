@@ -192,8 +192,8 @@ public class GameplayCareerMode : BasePanel
                 Singleton<SoundManager>.Instance.PlayTargetDoneSound();
                 tray.GetComponent<TweenPosition>().PlayForward();
                 DisableColliders();
-                ShowCoinParticles();
                 currScoreValue++;
+                ShowCoinParticles();
                 targetLb.text = currScoreValue + "/" + Singleton<GameManager>.Instance.CareerModeTarget;
                 // The 1.6 s delay lets the tray tween and coins play before the next order
                 // replaces the shake.
