@@ -34,7 +34,6 @@ public static class Scene
         day.scoreAddLb = Add<UILabel>(panel, "scoreAddLb");
         With<TweenAlpha, TweenPosition, TweenScale>(day.scoreAddLb.gameObject);
         day.endServiceLb = Add<UILabel>(panel, "endServiceLb", false);
-        day.endServiceLb.text = "Service over";
         day.expressionLb = Add<UILabel>(panel, "expressionLb", false);
         day.Milkshake = With<TweenScale, TweenAlpha>(Child(panel, "Milkshake"));
         day.tray = With<TweenPosition>(Child(panel, "tray"));

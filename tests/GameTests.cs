@@ -99,8 +99,11 @@ public class GameTests
     {
         Press("PlayBtnClicked");
         Scene.Wait(2);
-        foreach (string id in Order)
-            Press("IngredientsItemClicked", id);
+        string[] order = Order;
+        Press("IngredientsItemClicked", order[0]);
+        Assert.True(Panel.Find(order[1]).Find("hand").gameObject.activeSelf);
+        Press("IngredientsItemClicked", order[1]);
+        Press("IngredientsItemClicked", order[2]);
         var pieces = Panel.Find("Milkshake");
         Assert.Equal(3, pieces.childCount);
         Assert.All(Enumerable.Range(0, 3), i => Assert.NotNull(pieces.GetChild(i).GetComponent<UITexture>().mainTexture));
