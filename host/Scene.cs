@@ -124,8 +124,9 @@ public static class Scene
         var panel = ShownPanel(controller);
         var lines = new List<string> { "== " + panel.name };
         AddLabels(panel.transform, lines);
-        if (Order(controller).Any())
-            lines.Add("order: " + string.Join(" ", Order(controller)));
+        string order = string.Join(" ", Order(controller));
+        if (order.Length > 0)
+            lines.Add("order: " + order);
         return string.Join(Environment.NewLine, lines);
     }
 
