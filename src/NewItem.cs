@@ -15,8 +15,8 @@ public class NewItem : BasePanel {
         Singleton<GameManager>.Instance.isNewItemUnlocked = false;
         // UnlockItemIndex has already moved past the new item when it was unlocked, so the item is
         // at index minus one.
-        itemNameLb.text = Singleton<GameManager>.Instance.itemsNames[Singleton<GameManager>.Instance.UnlockItemIndex-1]; ;
-        unlockedItem.mainTexture = items[Singleton<GameManager>.Instance.UnlockItemIndex - 1]; ;
+        itemNameLb.text = Singleton<GameManager>.Instance.itemsNames[Singleton<GameManager>.Instance.UnlockItemIndex-1];
+        unlockedItem.mainTexture = items[Singleton<GameManager>.Instance.UnlockItemIndex - 1];
         unlockedItem.MakePixelPerfect();
     }
 
