@@ -28,7 +28,7 @@ public class GameplayCareerMode : BasePanel
     List<int> itemsInOption,itemsInOptionMirror,rndList;
     private bool isFirstTime = true;
     private int currentPiece = 1;
-    private int depthVlaue = 7;
+    private int depthValue = 7;
 	public float offset =15;
 	
 
@@ -159,7 +159,7 @@ public class GameplayCareerMode : BasePanel
             // Icings and add-ons get a rising depth so each later one draws above the earlier
             // ones.
             if (int.Parse(item.name)>3)
-                itemClone.GetComponent<UITexture>().depth = depthVlaue++;
+                itemClone.GetComponent<UITexture>().depth = depthValue++;
 			
             itemClone.SetActive(true);
             if (!itemClone.GetComponent<Animation>().isPlaying)
@@ -308,7 +308,7 @@ public class GameplayCareerMode : BasePanel
         Singleton<SoundManager>.Instance.StopInGameLoop();
         isFirstTime = true;
         currentPiece = 1;
-        depthVlaue = 7;
+        depthValue = 7;
         ticks[0].SetActive(false);
         clockFiller.fillAmount = 1;
         // The countdown is reset to 200 ticks for each new order.
@@ -337,7 +337,7 @@ public class GameplayCareerMode : BasePanel
     void PressedWrongOption()
     {
         currentPiece = 1;
-        depthVlaue = 7;
+        depthValue = 7;
         ticks[0].SetActive(false);
         isFirstTime = true;
         Milkshake.GetComponent<TweenScale>().PlayForward();
@@ -428,14 +428,14 @@ public class GameplayCareerMode : BasePanel
     // Disable the Colliders
     void DisableColliders()
     {
-        foreach (Collider controller in itemsColliders)
-            controller.enabled = false;
+        foreach (Collider itemCollider in itemsColliders)
+            itemCollider.enabled = false;
     }
     // Enable the Colliders
     void EnableColliders()
     {
-        foreach (Collider controller in itemsColliders)
-            controller.enabled = true;
+        foreach (Collider itemCollider in itemsColliders)
+            itemCollider.enabled = true;
     }
 
     // Show the particle effects after completing an order
