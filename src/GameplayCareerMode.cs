@@ -419,7 +419,7 @@ public class GameplayCareerMode : BasePanel
     int GenerateUniqueRandomNumber()
     {
         int randomNumber;
-        int index = UnityEngine.Random.Range(0, rndList.Count);
+        int index = Random.Range(0, rndList.Count);
         randomNumber = rndList[index];
         rndList.Remove(randomNumber);
         return randomNumber;
